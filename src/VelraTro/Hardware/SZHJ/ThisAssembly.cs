@@ -1,0 +1,6 @@
+namespace VelraTro.Hardware.SZHJ
+{
+    internal class ThisAssembly
+    {
+    }
+}
