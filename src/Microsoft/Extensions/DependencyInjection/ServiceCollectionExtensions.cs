@@ -1,3 +1,5 @@
+using AutoMapper;
+using VelraTro.AutoMapper;
 using VelraTro.Hardware.SZHJ;
 using VelraTro.Model;
 using VelraTro.Security;
@@ -16,6 +18,34 @@ namespace Microsoft.Extensions.DependencyInjection
 {
     public static class ServiceCollectionExtensions
     {
+        public static IServiceCollection AddSZHJHardware(this IServiceCollection services)
+        {
+            foreach (Type type in ThisTypes())
+            {
+                foreach (Type service in type.GetInterfaces().Where(i => i != typeof(IDependency) && i.Implemented<IDependency>()))
+                {
+                    services.AddSingleton(service, type);
+                }
+
+                if (HardwareServiceType.IsAssignableFrom(type))
+                {
+                    services.AddSingleton(HardwareServiceType, type);
+                }
+            }
+
+            services.AddSingleton<IAISubscriberService, AISubscriberService>();
+            services.AddSingleton<VelraTro.Security.Hardware.JXSmart.Abstractions.IModelBinderFactory,
+                VelraTro.Security.Hardware.JXSmart.ModelBinderFactory>();
+            services.AddHttpClient(Constant.ProviderName)
+                .AddPolicyHandler(Policy<HttpResponseMessage>
+                    .Handle<HttpRequestException>()
+                    .OrResult(r => httpStatusCodesWorthRetrying.Contains(r.StatusCode))
+                    .WaitAndRetryAsync(3, attempt => TimeSpan.FromSeconds(1)));
+
+            AutoMapperConfiguration.Mapper = new MapperConfiguration(c => c.AddProfile<AutoMapperConfigure>()).CreateMapper();
+            return services;
+        }
+
         private static Assembly _thisAssembly;
 
         private static Assembly ThisAssembly

@@ -1,0 +1,14 @@
+namespace VelraTro.AutoMapper
+{
+    public abstract class AutoMapperConfiguration : global::AutoMapper.Profile
+    {
+        public static global::AutoMapper.IMapper Mapper { get; set; }
+
+        protected AutoMapperConfiguration()
+        {
+            Configure();
+        }
+
+        public abstract void Configure();
+    }
+}

@@ -1,0 +1,9 @@
+using VelraTro.Security.Model;
+
+namespace VelraTro.Model
+{
+    public interface IRequest
+    {
+        ImageInfo Image { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace VelraTro.Security.Hardware.JXSmart.Abstractions
+{
+    public interface IModelBinderFactory : Security.IModelBinderFactory
+    {
+    }
+}

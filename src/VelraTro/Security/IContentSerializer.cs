@@ -1,0 +1,9 @@
+using System;
+
+namespace VelraTro.Security
+{
+    public interface IContentSerializer
+    {
+        object Deserialize(string value, Type type);
+    }
+}
