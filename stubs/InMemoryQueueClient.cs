@@ -65,6 +65,7 @@ namespace Microsoft.Extensions.DependencyInjection
 
         public ValueTask DisposeAsync()
         {
+            _messages.Writer.TryComplete();
             return ValueTask.CompletedTask;
         }
     }
