@@ -1,4 +1,5 @@
 using DotNetCore.CAP;
+using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -44,15 +45,17 @@ namespace VelraTro.Hardware.SZHJ.Tests
             probe.Stop();
             using HttpListener listener = new HttpListener();
             listener.Prefixes.Add(imageUrl);
+            listener.Prefixes.Add(imageUrl.Replace("127.0.0.1", "localhost"));
             listener.Start();
             _ = ServeAsync(listener, png);
 
-            using WebApplicationFactory<Program> factory = new WebApplicationFactory<Program>();
+            using WebApplicationFactory<Program> factory = new WebApplicationFactory<Program>().WithWebHostBuilder(b => b.UseSetting("9XSmart:ImageHosts:0", "127.0.0.1"));
             HttpClient client = factory.CreateClient();
             await ((BackgroundService)factory.Services.GetRequiredService<IBootstrapper>()).ExecuteTask;
-            foreach ((int code, int x) in new[] { (4, 10), (2, 30), (4, 10) })
+            // The smoke alarm's host is not in ImageHosts: it is neither fetched nor recorded.
+            foreach ((int code, int x, string url) in new[] { (1, 50, imageUrl.Replace("127.0.0.1", "localhost")), (4, 10, imageUrl), (2, 30, imageUrl), (4, 10, imageUrl) })
             {
-                string json = $"{{\"deviceId\":\"{channel}\",\"type\":{code},\"imageUrl\":\"{imageUrl}\",\"leftTopX\":{x},\"leftTopY\":20,"
+                string json = $"{{\"deviceId\":\"{channel}\",\"type\":{code},\"imageUrl\":\"{url}\",\"leftTopX\":{x},\"leftTopY\":20,"
                     + $"\"rightBottomX\":{x + 40},\"rightBottomY\":80,\"datetime\":\"2026-12-13T10:00:00\"}}";
                 HttpResponseMessage response = await client.PostAsync("/9XSmart/Update", new StringContent(json, Encoding.UTF8, "application/json"));
                 Assert.Equal(HttpStatusCode.OK, response.StatusCode);

@@ -24,6 +24,10 @@ namespace VelraTro.Security.Hardware.JXSmart.ModelBinding
         public override (string json, byte[] image) ConvertStream(byte[] buffer, Encoding encoding)
         {
             int len = Array.IndexOf(buffer, (byte)0);
+            if (len < 0)
+            {
+                len = buffer.Length;
+            }
             // Content
             string json = encoding.GetString(buffer, 0, len);
 

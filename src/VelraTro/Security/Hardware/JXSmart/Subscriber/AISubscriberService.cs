@@ -3,6 +3,8 @@ using VelraTro.CAP;
 using VelraTro.Security.Hardware.JXSmart.Request;
 using VelraTro.Security.Model;
 using VelraTro.Services;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;
@@ -112,6 +114,13 @@ namespace VelraTro.Security.Hardware.JXSmart.Subscriber
         {
             if (request.HasVal() && request.ImageUrl.HasVal())
             {
+                // 只从配置的盒子主机(9XSmart:ImageHosts)下载图片.
+                string[] hosts = _provider.GetRequiredService<IConfiguration>().GetSection(Constant.ProviderName + ":ImageHosts").Get<string[]>();
+                if (!Uri.TryCreate(request.ImageUrl, UriKind.Absolute, out Uri uri) || hosts == null || !hosts.Contains(uri.Host, StringComparer.OrdinalIgnoreCase))
+                {
+                    throw new FailException("图片地址不在允许的主机中");
+                }
+
                 ImageInfo info = new ImageInfo();
                 info.Url = request.ImageUrl;
                 using (HttpClient client = _httpClientFactory.CreateClient(Constant.ProviderName))
