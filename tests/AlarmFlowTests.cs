@@ -43,9 +43,10 @@ namespace VelraTro.Hardware.SZHJ.Tests
             probe.Start();
             string imageUrl = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/";
             probe.Stop();
+            string otherHostUrl = imageUrl.Replace("127.0.0.1", "localhost");
             using HttpListener listener = new HttpListener();
             listener.Prefixes.Add(imageUrl);
-            listener.Prefixes.Add(imageUrl.Replace("127.0.0.1", "localhost"));
+            listener.Prefixes.Add(otherHostUrl);
             listener.Start();
             _ = ServeAsync(listener, png);
 
@@ -53,7 +54,7 @@ namespace VelraTro.Hardware.SZHJ.Tests
             HttpClient client = factory.CreateClient();
             await ((BackgroundService)factory.Services.GetRequiredService<IBootstrapper>()).ExecuteTask;
             // The smoke alarm's host is not in ImageHosts: it is neither fetched nor recorded.
-            foreach ((int code, int x, string url) in new[] { (1, 50, imageUrl.Replace("127.0.0.1", "localhost")), (4, 10, imageUrl), (2, 30, imageUrl), (4, 10, imageUrl) })
+            foreach ((int code, int x, string url) in new[] { (1, 50, otherHostUrl), (4, 10, imageUrl), (2, 30, imageUrl), (4, 10, imageUrl) })
             {
                 string json = $"{{\"deviceId\":\"{channel}\",\"type\":{code},\"imageUrl\":\"{url}\",\"leftTopX\":{x},\"leftTopY\":20,"
                     + $"\"rightBottomX\":{x + 40},\"rightBottomY\":80,\"datetime\":\"2026-12-13T10:00:00\"}}";
